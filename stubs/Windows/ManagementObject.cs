@@ -1,0 +1,29 @@
+// Stand-in for WMI's Win32_Service (System.Management), which this machine lacks:
+// it reads a service's values from its key under HKLM\SYSTEM\ControlSet001\Services.
+using Microsoft.Win32;
+
+namespace System.Management
+{
+    public class ManagementObject
+    {
+        private string _path;
+        private RegistryKey _key;
+
+        //path: Win32_Service.Name='<service name>'
+        public ManagementObject(string path)
+        {
+            _path = path;
+        }
+
+        public void Get()
+        {
+            string name = _path.Substring(_path.IndexOf('\'') + 1).TrimEnd('\'');
+            _key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\ControlSet001\Services\" + name);
+        }
+
+        public object this[string propertyName]
+        {
+            get { return _key.GetValue(propertyName); }
+        }
+    }
+}
