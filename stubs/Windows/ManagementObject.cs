@@ -7,7 +7,7 @@ namespace System.Management
     public class ManagementObject
     {
         private string _path;
-        private RegistryKey _key;
+        private string _name;
 
         //path: Win32_Service.Name='<service name>'
         public ManagementObject(string path)
@@ -17,13 +17,18 @@ namespace System.Management
 
         public void Get()
         {
-            string name = _path.Substring(_path.IndexOf('\'') + 1).TrimEnd('\'');
-            _key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\ControlSet001\Services\" + name);
+            _name = _path.Substring(_path.IndexOf('\'') + 1).TrimEnd('\'');
         }
 
         public object this[string propertyName]
         {
-            get { return _key.GetValue(propertyName); }
+            get
+            {
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\ControlSet001\Services\" + _name);
+                object value = key.GetValue(propertyName);
+                key.Close();
+                return value;
+            }
         }
     }
 }
