@@ -45,21 +45,20 @@ namespace MILELOR.V9VIP.Install
         //获取服务路径
         public static string GetServicePath(string serviceName)
         {
-            string key_value = string.Empty;
+            string imagePath = string.Empty;
             try
             {
-                RegistryKey system_ = Registry.LocalMachine;
-                RegistryKey proName = system_.OpenSubKey(@"SYSTEM\ControlSet001\Services\" + serviceName, true);
-                if (proName != null)
+                RegistryKey serviceKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\ControlSet001\Services\" + serviceName, true);
+                if (serviceKey != null)
                 {
-                    key_value = proName.GetValue("ImagePath").ToString();
-                    proName.Close();
+                    imagePath = serviceKey.GetValue("ImagePath").ToString();
+                    serviceKey.Close();
                 }
             }
             catch (Exception)
             {
             }
-            return key_value;
+            return imagePath;
         }
 
         //获取InstallUtil路径
