@@ -93,7 +93,7 @@ namespace MILELOR.V9VIP.Install
 
         public static bool Exists(string path)
         {
-            bool resut=false;
+            bool result=false;
             try
             {
                 List<SvrInfomation> infoList=GetSvrInfo();
@@ -102,15 +102,15 @@ namespace MILELOR.V9VIP.Install
                     foreach (SvrInfomation info in infoList)
                     {
                         if (info.SvrPath.ToUpper().IndexOf(path.ToUpper()) >= 0)
-                            return resut=true;
+                            return result=true;
                     }
                 }
             }
             catch
             {
-                resut = false;
+                result = false;
             }
-            return resut;
+            return result;
         }
     }
 

@@ -142,17 +142,16 @@ namespace MILELOR.V9VIP.Install
 
         private bool Exists(List<string[]> strList, string strValue)
         {
-            int index = 1;
-            bool resut = false;
-            foreach (string[] str in strList)
+            bool result = false;
+            foreach (string[] entry in strList)
             {
-                if (str[index] == strValue)
+                if (entry[1] == strValue)
                 {
-                    resut = true;
+                    result = true;
                     break;
                 }
             }
-            return resut;
+            return result;
         }
 
     }
