@@ -42,7 +42,7 @@ namespace MILELOR.V9VIP.Install
         private string IniReadValue(string Section, string Key)
         {
             StringBuilder stringBuilder = new StringBuilder(255);
-            int len = GetPrivateProfileString(Section, Key, "", stringBuilder, 255, this.sysPath);
+            GetPrivateProfileString(Section, Key, "", stringBuilder, 255, this.sysPath);
             return stringBuilder.ToString();
         }
 
@@ -50,7 +50,7 @@ namespace MILELOR.V9VIP.Install
         private byte[] IniReadValues(string section, string key)
         {
             byte[] temp = new byte[255];
-            int i = GetPrivateProfileString(section, key, "", temp, 255, this.sysPath);
+            GetPrivateProfileString(section, key, "", temp, 255, this.sysPath);
             return temp;
         }
 
