@@ -69,7 +69,6 @@ namespace MILELOR.V9VIP.Install
         public void WriterIni(string name, SvrType type, string path)
         {
             string strvalue = string.Empty;//用于获取命名空间键值
-            bool flag = true;
             int i = 1;
             string keyName = string.Empty;
             List<string[]> nameList = new List<string[]>();
@@ -84,7 +83,7 @@ namespace MILELOR.V9VIP.Install
                 i = 1; //初始化目录节点文件
                 if (type == SvrType.Exe)
                 {
-                    while (flag)
+                    while (true)
                     {
                         keyName = "file" + i;
                         strvalue = this.IniReadValue("Exe", keyName);
@@ -112,7 +111,7 @@ namespace MILELOR.V9VIP.Install
                 else
                 {
                     i = 1; //初始化目录节点文件
-                    while (flag)
+                    while (true)
                     {
                         keyName = "ServiceName" + i;
                         strvalue = this.IniReadValue("Srv", keyName);
