@@ -24,7 +24,7 @@ namespace MILELOR.V9VIP.Install
 
         public enum SvrType { Servcie, Exe }
 
-        private object obj = new object();
+        private object fileLock = new object();
 
         //INIFile构造函数，传入参数为INI文件的物理路径（含文件名及后缀）
         public INIFile(string INIPath)
@@ -73,7 +73,7 @@ namespace MILELOR.V9VIP.Install
             string keyName = string.Empty;
             List<string[]> nameList = new List<string[]>();
             List<string[]> exeList = new List<string[]>();
-            lock (this.obj)
+            lock (this.fileLock)
             {
                 if (!System.IO.File.Exists(this.sysPath))
                 {
